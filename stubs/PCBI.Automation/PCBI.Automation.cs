@@ -53,7 +53,6 @@ namespace PCBI.Automation {
 
 		public void UpdateDataAndList() {
 			window.LayerList.Items.Clear();
-			if (window.CurrentStep == null) return;
 			foreach (ILayer layer in window.CurrentStep.Layers)
 				window.LayerList.Items.Add(layer.Name + " (objects: " + layer.Objects.Count + ")");
 		}
