@@ -105,8 +105,8 @@ namespace Demo3CSharp {
 		private void CreateDemoODBLayer(IFilter filter) {
 			IODBLayer layer1 = filter.CreateEmptyODBLayer("layer1", "gerber", false);
 			#region create tooldefinitions
-			// The returned indexes are what the pads below pass to SetSpecifics to pick their
-			// shape; the octagon definition is created but given to no object.
+			// The returned indexes are what the arc and pads below pass to SetSpecifics to pick
+			// their shape; the octagon definition is created but given to no object.
 			int roundToolDef = IFilter.AddToolDefinitionRound(layer1, 10, 0, true);
 			int rectToolDef = IFilter.AddToolDefinitionRect(layer1, 20, 1, 20, 50, true);
 			int donutToolDef = IFilter.AddToolDefinitionDonut(layer1, 50, 25, 2);
@@ -122,9 +122,7 @@ namespace Demo3CSharp {
 			arcSpecifics.ClockWise = true;
 			arcSpecifics.Positive = true;
 			arcSpecifics.Diameter = 10;
-			// This arc takes tool 0 and not one of the definitions above; its width comes from
-			// Diameter.
-			arcObj.SetSpecifics(arcSpecifics, 0);
+			arcObj.SetSpecifics(arcSpecifics, roundToolDef);
 			#endregion
 
 			#region create pads
