@@ -89,8 +89,7 @@ namespace Demo3CSharp {
 			// The specifics come back as the general interface and are cast to component
 			// specifics; the edited values take effect only once SetSpecifics hands them back with
 			// the package.
-			IObjectSpecifics objSpec = ((IObject)cmp_obj).GetSpecifics();
-			IComponentSpecifics spec = (IComponentSpecifics)objSpec;
+			IComponentSpecifics spec = (IComponentSpecifics)cmp_obj.GetSpecifics();
 			spec.Height = 7;
 			spec.Location = new System.Drawing.PointF(1000, 500);
 			spec.PartName = "partName2";
